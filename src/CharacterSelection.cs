@@ -188,7 +188,7 @@ public class CharacterSelection : MonoBehaviour {
             this.currentCharacter = 1;
         }
         // The characters and powersImg arrays need at least three entries each, indexed by hero
-        // number minus one. unlockBtn stays hidden in every branch here, even for a locked hero.
+        // number minus one. A locked hero shows unlockBtn in place of selectBtn.
         switch (this.currentCharacter)
         {
             case 1:
@@ -221,7 +221,7 @@ public class CharacterSelection : MonoBehaviour {
                 {
                     this.lockImg.SetActive(true);
                     this.selectBtn.SetActive(false);
-                    this.unlockBtn.SetActive(false);
+                    this.unlockBtn.SetActive(true);
                 }
                 break;
             case 3:
@@ -242,7 +242,7 @@ public class CharacterSelection : MonoBehaviour {
                 {
                     this.lockImg.SetActive(true);
                     this.selectBtn.SetActive(false);
-                    this.unlockBtn.SetActive(false);
+                    this.unlockBtn.SetActive(true);
                 }
                 break;
             // Only reached when currentCharacter was set below 0 from outside. This branch does
@@ -302,7 +302,7 @@ public class CharacterSelection : MonoBehaviour {
                 {
                     this.lockImg.SetActive(true);
                     this.selectBtn.SetActive(false);
-                    this.unlockBtn.SetActive(false);
+                    this.unlockBtn.SetActive(true);
                 }
                 break;
             case 3:
@@ -323,7 +323,7 @@ public class CharacterSelection : MonoBehaviour {
                 {
                     this.lockImg.SetActive(true);
                     this.selectBtn.SetActive(false);
-                    this.unlockBtn.SetActive(false);
+                    this.unlockBtn.SetActive(true);
                 }
                 break;
             default:

@@ -183,9 +183,9 @@ public class TsAdsManager : MonoBehaviour
         if (PlayerPrefs.GetInt(GameConstants.removeAds, 0) != 1)
             if (Advertisement.isSupported)
             {
-                // Sets the Unity Ads GDPR consent metadata to "true" ahead of Initialize.
+                // Sets the Unity Ads GDPR consent metadata to "false" ahead of Initialize.
                 MetaData gdprMetaData = new MetaData("gdpr");
-                gdprMetaData.Set("consent", "true");
+                gdprMetaData.Set("consent", "false");
                 Advertisement.SetMetaData(gdprMetaData);
 
                 Advertisement.Initialize(gameId);

@@ -77,10 +77,10 @@ public class VehicleSelection : MonoBehaviour
     {
         currentCar -= 1;
 
-        // Stops at 1 rather than wrapping, so 1 -> 0 becomes 1 again.
+        // Wraps from 1 back to 2.
         if (currentCar == 0)
         {
-            currentCar = 1;
+            currentCar = 2;
         }
     }
 }
