@@ -659,8 +659,11 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	public void toggleRatePanel (bool val){
-			// The argument is ignored; the rate panel is only ever hidden.
+		if(val){
+			rateUsPanel.SetActive(true);
+		}else{
 			rateUsPanel.SetActive(false);
+		} 
 	}
 
 	public void toggleConfirmPanel (bool val){
@@ -696,9 +699,8 @@ public class GamePlayManager : MonoBehaviour {
 		{
             Debug.Log("killer  GamePlayManager Level Complete 游戏成功");
             MyAdvertisementManager.OnShowInnerAds(10);
-            // Logged as activeLevel-1 because nextLevel has already raised activeLevel by the time
-            // the Invoke fires.
-            Analytics.LogLevelComplete(GameConstants.activeLevel-1);
+            // Logged before nextLevel raises activeLevel.
+            Analytics.LogLevelComplete(GameConstants.activeLevel);
 			levelCompletePanel.SetActive(true);
 			nextLevel();
 			toggleRatePanel(true);

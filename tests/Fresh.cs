@@ -20,4 +20,16 @@ public abstract class Fresh
         GameConstants.activeCar = 1;
         GameConstants.isHadu = GameConstants.isRocket = GameConstants.isThrowing = GameConstants.isAttacking = false;
     }
+
+    /// <summary>The GamePlay scene of the level, hero and mode, started and run for one frame.</summary>
+    protected static GamePlayScene Play(int level, int hero = 1, int mode = 1)
+    {
+        GameConstants.activeLevel = level;
+        GameConstants.activeCharacter = hero;
+        GameConstants.activeMode = mode;
+        var scene = new GamePlayScene();
+        scene.Begin();
+        Host.Frame(0.02f);
+        return scene;
+    }
 }
