@@ -158,7 +158,7 @@ public class GamePlayScene
         {
             GameObject hero = gpm.mainPlayers[i] = Scenes.Make("Hero " + (i + 1), root, false, "Player");
             hero.AddComponent<Animator>();
-            hero.AddComponent<SphereCollider>();
+            hero.AddComponent<SphereCollider>().radius = 1;
             Player player = hero.AddComponent<Player>();
             player.gpm = gpm;
             player.superPower = power;
@@ -177,6 +177,8 @@ public class GamePlayScene
         gpm.objectivePoints = new GameObject[14];
         for (int i = 0; i < 14; i++)
             gpm.objectivePoints[i] = AddTrigger(kinds[i % 4], new Vector3(20 * i, 0, 40), false).gameObject;
+        foreach (GameObject arrow in gpm.arrow)
+            arrow.GetComponent<MyLookAt>().target = gpm.objectivePoints[0].transform;
 
         SelectVehicle car = Scenes.Add<SelectVehicle>("PlayerCar", root);
         car.largeCar = Scenes.Make("LargeCar", car.gameObject);
@@ -273,6 +275,52 @@ public class GamePlayScene
             Host.Frame(0.02f);
         gpm.toggleHadukin(true);
         Scenes.Run(0.8f);
+        Hit(target);
+    }
+
+    /// <summary>Sends the fireball that is out the hit on the target, as the physics engine would.</summary>
+    public void Hit(GameObject target)
+    {
         GameObject.Find("FireCollider").SendMessage("OnCollisionEnter", new Collision(target));
+    }
+
+    /// <summary>A walker on a path of four points around a square, the last one where it starts.</summary>
+    public MyWayPoint AddWalker(bool reverse, bool rand)
+    {
+        MyWayPoint walker = Scenes.Add<MyWayPoint>("Walker", root);
+        walker.path = Scenes.Make("Path", root);
+        walker.waypoints = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            walker.waypoints[i] = Scenes.Make("Point " + i, walker.path);
+            walker.waypoints[i].transform.position = new Vector3(i == 1 || i == 2 ? 10 : 0, 0, i < 2 ? 10 : 0);
+        }
+        walker.speed = 10;
+        walker.minDistance = 0.5f;
+        walker.reverse = reverse;
+        walker.rand = rand;
+        return walker;
+    }
+
+    /// <summary>A police car's siren with its four lights.</summary>
+    public SirenScript AddSiren()
+    {
+        SirenScript siren = Scenes.Add<SirenScript>("Siren", root);
+        siren.siren = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+            siren.siren[i] = Scenes.Make("Light " + i, siren.gameObject);
+        return siren;
+    }
+
+    /// <summary>A character whose right hand reaches for a target one unit up and ahead.</summary>
+    public IKHandling AddHand()
+    {
+        GameObject body = Scenes.Make("Holder", root);
+        body.AddComponent<Animator>();
+        IKHandling hand = body.AddComponent<IKHandling>();
+        hand.IKTarget = Scenes.Make("HandTarget", body).transform;
+        hand.IKTarget.localPosition = new Vector3(0, 1, 1);
+        hand.IKWeight = 0.8f;
+        return hand;
     }
 }

@@ -245,7 +245,7 @@ public class DialogTest : Fresh
         Assert.False(box.GetBool("complete"));
         Scenes.Run(0.2f);
         Assert.True(box.GetBool("complete"));
-        Scenes.Run(1.1f);
+        Scenes.Run(1.2f);
         Assert.False(dialog.gameObject.activeSelf);
         dialog.showDialog("go");
         Assert.Equal("go", dialog.dialogText.text);

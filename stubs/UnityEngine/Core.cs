@@ -326,6 +326,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToList())
                 Destroy(g);
             timers.Clear();
+            Time.time = 0;
             Time.timeScale = 1;
         }
 

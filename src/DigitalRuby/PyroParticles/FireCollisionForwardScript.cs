@@ -49,7 +49,7 @@ namespace DigitalRuby.PyroParticles
 				if (hitCount == 2) {
 					col.gameObject.GetComponent<ObjectivePosition> ().explosion.SetActive (true);
 					hitCount = 0;
-					Invoke ("destroyCar",5f);
+					col.gameObject.GetComponent<ObjectivePosition> ().Invoke ("destroyCar",5f);
 					GameConstants.carDestructionCount++;
 				} 
 				else 
