@@ -10,18 +10,22 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    /// <summary>Runs frames of 20 ms for the given number of seconds.</summary>
-    public static void Run(float seconds)
+    /// <summary>Runs frames, of 20 ms unless told otherwise, for the given number of seconds.</summary>
+    public static void Run(float seconds, float frame = 0.02f)
     {
-        for (int i = 0; i < Math.Round(seconds / 0.02f); i++)
-            Host.Frame(0.02f);
+        for (int i = 0; i < Math.Round(seconds / frame); i++)
+            Host.Frame(frame);
     }
 
     public static GameObject Make(string name, GameObject parent, bool active = true, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
         if (parent != null)
+        {
             go.transform.SetParent(parent.transform);
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.identity;
+        }
         go.SetActive(active);
         return go;
     }
