@@ -84,7 +84,8 @@ public class LevelRulesTest : Fresh
     public void SecondGroupComesBeforeTheWin(int level, int release, int win, string dialog)
     {
         GamePlayScene scene = Play(level);
-        GameObject group = new[] { null, null, scene.gpm.lm.level2Enemy, scene.gpm.lm.level3Enemy, null, null, null, null, scene.gpm.lm.level8Enemy }[level];
+        LevelManager lm = scene.gpm.lm;
+        GameObject group = level == 2 ? lm.level2Enemy : level == 3 ? lm.level3Enemy : lm.level8Enemy;
         GameConstants.enemyDeadCount = release;
         Assert.False(Won(scene, 1.1f));
         Assert.True(group.activeSelf);
