@@ -320,7 +320,7 @@ namespace UnityEngine
                 Call(b, "OnApplicationQuit", null);
         }
 
-        /// <summary>Removes every object, the kept ones too, and every pending call, for a fresh start.</summary>
+        /// <summary>Removes every object, the kept ones too, and every pending call, and restarts the clock, for a fresh start.</summary>
         public static void Clear()
         {
             foreach (GameObject g in objects.ToList())
