@@ -94,11 +94,12 @@ public class DialogScript : MonoBehaviour {
 	
 	public void showDialog(string txtToShow)
 	{
+		CancelInvoke();
 		gameObject.SetActive(true);
 		dialogText.text = txtToShow;
 		gameObject.GetComponentInChildren<Animator>().SetBool("complete", false);
-		// The delay adds up to 4.5 + 1.2 = 5.7 s visible. Earlier pending Invoke calls are not
-		// cancelled.
+		// The delay adds up to 4.5 + 1.2 = 5.7 s visible. Earlier pending Invoke calls are
+		// cancelled first.
 		Invoke("scaleDown",4.5f);
 	}
 }

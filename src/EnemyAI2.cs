@@ -57,6 +57,7 @@ public class EnemyAI2 : MonoBehaviour {
 		else
 		{
 			muzzleFire.shouldShow = false;
+			gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().Stop();
 		}
 
 		if(isSinking)
@@ -128,7 +129,7 @@ public class EnemyAI2 : MonoBehaviour {
 	public void die ()
 	{
 		changeAnimatorBool("isDead", true);
-		// Level completion in GamePlayManager compares this shared counter against exact totals.
+		// Level completion in GamePlayManager compares this shared counter against each level's totals.
 		GameConstants.enemyDeadCount++;
 		isDead = true;
 		deathSound.Play();

@@ -74,7 +74,11 @@ public class GamePlayManager : MonoBehaviour {
 		// itself up.
 		Invoke("RequestRewardedVideo",1);
 		
+#if UNITY_IOS
+		Advertisement.Initialize(GameConstants.UnityIOSAdID);
+#else
 		Advertisement.Initialize(GameConstants.UnityAndroidAdID);
+#endif
 		
 		Analytics.LogScreen("GamePlay");
 		Analytics.LogLevelStart(GameConstants.activeLevel);
@@ -308,6 +312,7 @@ public class GamePlayManager : MonoBehaviour {
                 restoreRocket();
                 // Reset for the next use, since isRocket is cleared just before this.
                 loadingBarForBtn.gameObject.GetComponent<Image>().fillAmount = 0;
+                radialBarCheck = false;
 			}
 		}
 		// oneTimeCheck is shared by fail and complete, so whichever triggers first keeps the other
@@ -321,9 +326,9 @@ public class GamePlayManager : MonoBehaviour {
 		//test levels
 		if(GameConstants.activeLevel == 1 && GameConstants.activeMode == 1)
 		{
-			// Win checks use exact equality on the kill count; a count that jumps past the target
-			// in one frame never matches.
-			if(GameConstants.enemyDeadCount == 2 && !oneTimeCheck)
+			// Win checks use at-least, so a count that jumps past the target in one frame still
+			// matches.
+			if(GameConstants.enemyDeadCount >= 2 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -336,7 +341,7 @@ public class GamePlayManager : MonoBehaviour {
 			{
 				// Levels 2 and 3 first release a second enemy group at two kills, then complete at
 				// the total count.
-				if(GameConstants.enemyDeadCount == 2)
+				if(GameConstants.enemyDeadCount >= 2 && !threeTimeCheck)
 				{
 					if(!threeTimeCheck)
 					{
@@ -345,7 +350,7 @@ public class GamePlayManager : MonoBehaviour {
 						threeTimeCheck = true;
 					}
 				}
-				else if(GameConstants.enemyDeadCount == 4 && !oneTimeCheck)
+				else if(GameConstants.enemyDeadCount >= 4 && !oneTimeCheck)
 				{
 					Invoke("LevelComplete",1);
 					oneTimeCheck = true;
@@ -357,7 +362,7 @@ public class GamePlayManager : MonoBehaviour {
 		{
 			if(!GameConstants.isLevelComplete)
 			{
-				if(GameConstants.enemyDeadCount == 2)
+				if(GameConstants.enemyDeadCount >= 2 && !threeTimeCheck)
 				{
 					if(!threeTimeCheck)
 					{
@@ -366,7 +371,7 @@ public class GamePlayManager : MonoBehaviour {
 						threeTimeCheck = true;
 					}
 				}
-				else if(GameConstants.enemyDeadCount == 5 && !oneTimeCheck)
+				else if(GameConstants.enemyDeadCount >= 5 && !oneTimeCheck)
 				{
 					Invoke("LevelComplete",1);
 					oneTimeCheck = true;
@@ -376,7 +381,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 4 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.carDestructionCount == 3 && !oneTimeCheck)
+			if(GameConstants.carDestructionCount >= 3 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -385,7 +390,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 5 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 2 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 2 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -394,7 +399,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 6 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 3 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 3 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -403,7 +408,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 7 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.carDestructionCount == 1 && !oneTimeCheck)
+			if(GameConstants.carDestructionCount >= 1 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -413,7 +418,7 @@ public class GamePlayManager : MonoBehaviour {
 		if(GameConstants.activeLevel == 8 && GameConstants.activeMode == 1)
 		{
 			// Unlike levels 2 and 3, level 8 has no isLevelComplete guard around its checks.
-			if(GameConstants.enemyDeadCount == 3)
+			if(GameConstants.enemyDeadCount >= 3 && !threeTimeCheck)
 			{
 				if(!threeTimeCheck)
 				{
@@ -422,7 +427,7 @@ public class GamePlayManager : MonoBehaviour {
 					threeTimeCheck = true;
 				}
 			}
-			else if(GameConstants.enemyDeadCount == 6 && !oneTimeCheck)
+			else if(GameConstants.enemyDeadCount >= 6 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -431,7 +436,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 9 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 4 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 4 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -440,7 +445,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 10 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 1 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 1 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -449,7 +454,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 11 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 3 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 3 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -458,7 +463,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 12 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 2 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 2 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -467,7 +472,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 13 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 4 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 4 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -476,7 +481,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 14 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 3 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 3 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;
@@ -485,7 +490,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		if(GameConstants.activeLevel == 15 && GameConstants.activeMode == 1)
 		{
-			if(GameConstants.enemyDeadCount == 6 && !oneTimeCheck)
+			if(GameConstants.enemyDeadCount >= 6 && !oneTimeCheck)
 			{
 				Invoke("LevelComplete",1);
 				oneTimeCheck = true;

@@ -64,6 +64,7 @@ public class TsAdsManager : MonoBehaviour
             AMBannerLoc = PSBannerID;
             AMInterstitialLoc = PSInterstitialID;
             AndroidUnityIDLoc = PSUnityID;
+            IOSUnityIDLoc = APUnityID;
             GooglePackageLoc = GooglePackage;
             InitializeAdmobBanner();
             InitializeAdmobInterstitial();
@@ -167,6 +168,9 @@ public class TsAdsManager : MonoBehaviour
     {
         // Uses the ID captured in Start, so an instance must have started before this is called.
         string gameId = AndroidUnityIDLoc;
+#if UNITY_IOS
+        gameId = IOSUnityIDLoc;
+#endif
         // A stored removeAds of 1 skips initialization. A missing key reads as 0, so ads
         // initialize by default. The second if is the body of the first.
         if(PlayerPrefs.GetInt(GameConstants.removeAds, 0) != 1)
@@ -180,6 +184,9 @@ public class TsAdsManager : MonoBehaviour
     public static void InitializeUnityAds2()
     {
         string gameId = AndroidUnityIDLoc;
+#if UNITY_IOS
+        gameId = IOSUnityIDLoc;
+#endif
         if (PlayerPrefs.GetInt(GameConstants.removeAds, 0) != 1)
             if (Advertisement.isSupported)
             {

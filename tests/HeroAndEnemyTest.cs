@@ -78,7 +78,8 @@ public class HeroSpecialsTest : Fresh
     public void HeroTwoPowerGreysItsButtonUntilTheBarRefills()
     {
         GamePlayScene scene = Play(1, 2);
-        PressAInside(scene.gpm.player, scene.AddRobot(new Vector3(0, 0, 2)).gameObject);
+        GameObject robot = scene.AddRobot(new Vector3(0, 0, 2)).gameObject;
+        PressAInside(scene.gpm.player, robot);
         UnityEngine.UI.Button button = scene.gpm.fireFromAboveBtn.GetComponent<UnityEngine.UI.Button>();
         Assert.False(button.interactable);
         Assert.True(scene.gpm.loadingBarForBtn.activeSelf);
@@ -88,6 +89,9 @@ public class HeroSpecialsTest : Fresh
         Assert.True(button.interactable);
         Assert.False(scene.gpm.loadingBarForBtn.activeSelf || GameConstants.isRocket);
         Assert.Equal(0, scene.gpm.loadingBarForBtn.GetComponent<UnityEngine.UI.Image>().fillAmount);
+        PressAInside(scene.gpm.player, robot);
+        Scenes.Run(8.8f);
+        Assert.True(button.interactable);
     }
 
     [Fact]

@@ -96,6 +96,21 @@ public class LevelRulesTest : Fresh
     }
 
     [Fact]
+    public void CountsThatJumpPastATargetStillCount()
+    {
+        GamePlayScene scene = Play(2);
+        GameConstants.enemyDeadCount = 3;
+        Assert.False(Won(scene, 0.1f));
+        Assert.True(scene.gpm.lm.level2Enemy.activeSelf);
+        GameConstants.enemyDeadCount = 5;
+        Assert.True(Won(scene, 1.1f));
+        Application.LoadLevel("GamePlay");
+        scene = Play(7);
+        GameConstants.carDestructionCount = 2;
+        Assert.True(Won(scene, 1.1f));
+    }
+
+    [Fact]
     public void ReplayingNeverLowersProgressAndHeroesUnlockAtTenAndFifteen()
     {
         PlayerPrefs.SetInt(GameConstants.unlockedLevels, 12);

@@ -207,6 +207,9 @@ namespace UnityEngine
             else
                 Host.Schedule(this, methodName, time);
         }
+
+        /// <summary>Drops every pending Invoke of this script.</summary>
+        public void CancelInvoke() { Host.Cancel(this); }
     }
 
     public class Transform : Component
@@ -340,6 +343,8 @@ namespace UnityEngine
         {
             timers.Add((Time.time + delay, order++, target, method));
         }
+
+        internal static void Cancel(Object target) { timers.RemoveAll(t => t.target == target && t.method != null); }
 
         internal static void Awake(GameObject g)
         {
