@@ -39,11 +39,11 @@ public class MyWayPoint : MonoBehaviour
 
         // Distance is measured to path's children, not to waypoints. num must stay below
         // path.transform.childCount.
-        float temp = Vector3.Distance(this.gameObject.transform.position, path.transform.GetChild(num).transform.position);
+        float distance = Vector3.Distance(this.gameObject.transform.position, path.transform.GetChild(num).transform.position);
 
         if (go)
         {
-            if (temp > minDistance)
+            if (distance > minDistance)
             {
                 Move();
             }
@@ -95,7 +95,7 @@ public class MyWayPoint : MonoBehaviour
 
     public void Move()
     {
-        this.gameObject.transform.LookAt(path.transform.GetChild(num).transform.position); ;
+        this.gameObject.transform.LookAt(path.transform.GetChild(num).transform.position);
         // Steps along the facing LookAt just set. speed is units per second because it is scaled
         // by deltaTime.
         this.gameObject.transform.position += (this.gameObject.transform.forward * speed * Time.deltaTime);
