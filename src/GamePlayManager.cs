@@ -196,7 +196,7 @@ public class GamePlayManager : MonoBehaviour {
 			Invoke("hideFlames",0.5f);
 			flameThrowFire.GetComponent<AudioSource>().Stop();
 			GameConstants.isThrowing = false;
-		};
+		}
 	}
 
 	public void restoreRocket() {
@@ -271,24 +271,24 @@ public class GamePlayManager : MonoBehaviour {
 	public void logGameTime () {
 		// Time.time counts seconds since the app started, so this covers the whole session, not
 		// just this level.
-		float minutesPlyed = Time.time/60;
+		float minutesPlayed = Time.time/60;
 		if(Input.GetKeyUp(KeyCode.Escape))
 		{
 			pauseGame();
 		}
 		
-		if(minutesPlyed > 5)
-			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanFive",minutesPlyed);
-		else if(minutesPlyed > 4)
-			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanFour",minutesPlyed);
-		else if(minutesPlyed > 3)
-			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanThree",minutesPlyed);
-		else if(minutesPlyed > 2)
-			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanTwo",minutesPlyed);
-		else if(minutesPlyed > 1)
-			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanOne",minutesPlyed);	
-		else if(minutesPlyed > 0)
-			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanZero",minutesPlyed);
+		if(minutesPlayed > 5)
+			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanFive",minutesPlayed);
+		else if(minutesPlayed > 4)
+			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanFour",minutesPlayed);
+		else if(minutesPlayed > 3)
+			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanThree",minutesPlayed);
+		else if(minutesPlayed > 2)
+			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanTwo",minutesPlayed);
+		else if(minutesPlayed > 1)
+			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanOne",minutesPlayed);	
+		else if(minutesPlayed > 0)
+			Analytics.LogEvent("GamePlay","MinutesPlayed:GreaterThanZero",minutesPlayed);
 		
 	}
 	
@@ -638,11 +638,9 @@ public class GamePlayManager : MonoBehaviour {
 		{	
 			GameConstants.activeLevel++;
 			
-			int temp = GameConstants.activeLevel;
+			Debug.Log("unlockedLevels: " + GameConstants.activeLevel);
 			
-			Debug.Log("temp: " + temp);
-			
-			PlayerPrefs.SetInt(GameConstants.unlockedLevels,temp);
+			PlayerPrefs.SetInt(GameConstants.unlockedLevels,GameConstants.activeLevel);
 			PlayerPrefs.Save();
 		}
 		else 
