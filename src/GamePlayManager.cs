@@ -545,12 +545,12 @@ public class GamePlayManager : MonoBehaviour {
         
         // pauseCheck clears 0.4 seconds after resuming, so other code still sees the game as
         // paused for a moment.
-        Invoke("testing1",0.4f);
+        Invoke("clearPauseCheck",0.4f);
 		Time.timeScale =  1;
 		pausePanel.SetActive(false);
 	}
 
-	public void testing1()
+	public void clearPauseCheck()
 	{
 		GameConstants.pauseCheck = false;
 	}
