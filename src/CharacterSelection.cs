@@ -367,10 +367,10 @@ public class CharacterSelection : MonoBehaviour {
     {
         // Without includeInactive, this skips Text components on inactive objects. It also
         // includes the parent's own Text.
-        Text[] componentsInChildren = parent.transform.GetComponentsInChildren<Text>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Text[] texts = parent.transform.GetComponentsInChildren<Text>();
+        for (int i = 0; i < texts.Length; i++)
         {
-            Debug.Log("字体父对象的名字是：" + componentsInChildren[i].transform.parent.name + "字体的名字是：" + componentsInChildren[i].transform.name + "字体是" + componentsInChildren[i].text);
+            Debug.Log("字体父对象的名字是：" + texts[i].transform.parent.name + "字体的名字是：" + texts[i].transform.name + "字体是" + texts[i].text);
 
         }
 
