@@ -48,12 +48,6 @@ public class RewardedVideo : MonoBehaviour
 
     public void HandleOnAdLoaded(object sender, EventArgs args)
     {
-        // FindObjectOfType searches the loaded scenes at call time. It returns null when no
-        // GamePlayManager is active.
-        GamePlayManager baseClass = FindObjectOfType<GamePlayManager>();
-
-
-
         Debug.Log("OnAdLoaded event received.");
 
         Debug.Log("OnAdLoaded event received. 2");
@@ -67,8 +61,6 @@ public class RewardedVideo : MonoBehaviour
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, object args)
     {
-        GamePlayManager baseClass = FindObjectOfType<GamePlayManager>();
-
         Debug.Log("Admob RewardedVideo FailedToLoad");
         Debug.Log("Admob RewardedVideo FailedToLoad 2");
     }

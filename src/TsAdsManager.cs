@@ -202,8 +202,6 @@ public class TsAdsManager : MonoBehaviour
     // show UnityAd
     public static void ShowUnityAd()
     {
-        string gameId = AndroidUnityIDLoc;
-
         if (PlayerPrefs.GetInt(GameConstants.removeAds, 0) != 1)
         {
             // Falls back to the interstitial when no Unity ad is ready. With removeAds set,
